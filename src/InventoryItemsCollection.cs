@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "InventoryItem", menuName = "ScriptableObjects/InventoryItemCollection", order = 2)]
+public class InventoryItemsCollection : ScriptableObject
+{
+    public item[] items;
+
+}
