@@ -36,7 +36,7 @@ public class StatManager : MonoBehaviour
         // Must sit under a playerNetwork root; Awake fails otherwise.
         playerNet = transform.root.GetComponent<playerNetwork>();
         playerNet.statManager = this;
-        // Reset invokes OnStatsChanged, so a listener must already be assigned.
+        // Listeners are added later, in playerNetwork.Start and PlayerAttack.Start.
         Reset();
     }
     public void loadFromCloudSave(Dictionary<string, int> statData)
@@ -115,7 +115,7 @@ public class StatManager : MonoBehaviour
         }
         PlayerStats = stats_;
         RefreshUI();
-        OnStatsChanged.Invoke();
+        OnStatsChanged?.Invoke();
     }
 }
 [System.Serializable]

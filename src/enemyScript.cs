@@ -288,7 +288,8 @@ public class enemyScript : NetworkBehaviour
 
         dir.Normalize();
 
-        movement = dir;
+        // dir points from the target to the enemy, so the enemy moves against it.
+        movement = -dir;
     }
 
     void OnAnimationDirectionChanged(string oldVal, string newVal)

@@ -29,4 +29,24 @@ public class gplayAuth : MonoBehaviour
     public TMP_Text item1Txt;
     public TMP_Text item2Txt;
     public TMP_Text item3Txt;
+
+    /// <summary>
+    /// Signs in with the platform's account; on success the menu opens, on failure the scene stays.
+    /// </summary>
+    void Start()
+    {
+        Social.localUser.Authenticate(success =>
+        {
+            if (!success)
+            {
+                gplayText.text = "Sign-in failed";
+                return;
+            }
+            userID = Social.localUser.id;
+            userNameCloud = Social.localUser.userName;
+            IsConnected = true;
+            gplayText.text = "Signed in as " + userNameCloud;
+            SceneManager.LoadScene("MenuScene");
+        });
+    }
 }

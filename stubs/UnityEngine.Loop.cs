@@ -26,6 +26,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
         public static IEnumerable<GameObject> SceneObjects => objects.Where(o => o.InScene).ToList();
+        /// <summary>Keeps the object as a prefab: an asset outside the scene, never woken or updated.</summary>
         public static void MakePrefab(GameObject root) => root.isPrefab = true;
         public static void PressKey(KeyCode key) => keysDown.Add(key);
 
@@ -65,7 +66,7 @@ namespace UnityEngine
         {
             string scene = pendingScene;
             pendingScene = null;
-            foreach (GameObject root in objects.Where(o => o.transform.parent == null && !o.kept).ToList()) DestroyNow(root);
+            foreach (GameObject root in objects.Where(o => o.transform.parent == null && !o.kept && !o.isPrefab).ToList()) DestroyNow(root);
             loading++;
             sceneBuilder(scene);
             loading--;
