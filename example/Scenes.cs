@@ -73,7 +73,7 @@ static class Scenes
 
     static void Game()
     {
-        var camera = Obj("Main Camera");
+        var camera = Obj("Camera");
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         camera.AddComponent<cameraRPG>().offset = new Vector3(0, 0, 10);
@@ -164,7 +164,9 @@ static class Scenes
         ogre = Enemy("Ogre", hit);
         tree = Prefab("AppleTree");
         tree.AddComponent<NetworkIdentity>();
-        tree.AddComponent<Collider2D>().isTrigger = true;
+        var treeTrigger = tree.AddComponent<Collider2D>();
+        treeTrigger.isTrigger = true;
+        treeTrigger.radius = 1;
         var farmItem = tree.AddComponent<FarmItem>();
         farmItem.farmingTime = 5;
         farmItem.lootDrop = "apple";
