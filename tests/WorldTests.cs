@@ -15,6 +15,7 @@ public class WorldTests
         output.Shows("Character", "\"Weapon\":\"Bow.16\"");
         output.Shows("Camera", "at (2, 0)");
         Assert.Contains("Chat has authorized", output);
+        Assert.DoesNotContain("Exception", output);
     }
 
     [Fact]
