@@ -36,7 +36,8 @@ public class StatManager : MonoBehaviour
         // Must sit under a playerNetwork root; Awake fails otherwise.
         playerNet = transform.root.GetComponent<playerNetwork>();
         playerNet.statManager = this;
-        // Listeners are added later, in playerNetwork.Start and PlayerAttack.Start.
+        // Reset invokes OnStatsChanged only if a listener is there; playerNetwork.Start and
+        // PlayerAttack.Start add theirs later.
         Reset();
     }
     public void loadFromCloudSave(Dictionary<string, int> statData)

@@ -77,6 +77,7 @@ public class WorldTests
         string output = GameRun.Play(ToGoblin + "; wait 3; show Player(Clone); joy -1 0 6; wait 6; show Player(Clone); show Water; wait 2; show Water");
         Assert.Contains("DamageEffect(Clone)", output);
         Assert.DoesNotContain("DamageEffect(Clone)", output.Substring(output.LastIndexOf("> show Player(Clone)")));
+        // 2 s and the show's own frame: 101 frames of 0.02 s, at half a unit a second.
         var offsets = Regex.Matches(output, "Water at .* offset ([0-9.]+)");
         Assert.Equal(1.01, double.Parse(offsets[1].Groups[1].Value) - double.Parse(offsets[0].Groups[1].Value), 2);
     }
