@@ -58,9 +58,16 @@ namespace Mirror
             UnityEngine.Object.Destroy(obj);
         }
 
-        static FieldInfo[] SyncVars(NetworkBehaviour b) => b.GetType()
-            .GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Where(f => f.IsDefined(typeof(SyncVarAttribute))).ToArray();
+        static readonly Dictionary<Type, FieldInfo[]> syncVars = new Dictionary<Type, FieldInfo[]>();
+
+        static FieldInfo[] SyncVars(NetworkBehaviour b)
+        {
+            Type type = b.GetType();
+            if (!syncVars.TryGetValue(type, out FieldInfo[] fields))
+                syncVars[type] = fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Where(f => f.IsDefined(typeof(SyncVarAttribute))).ToArray();
+            return fields;
+        }
 
         internal static void Synchronize()
         {

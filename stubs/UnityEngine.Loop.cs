@@ -39,7 +39,7 @@ namespace UnityEngine
         {
             Time.frameCount++;
             while (mainThread.Count > 0) Guard(mainThread.Dequeue());
-            List<MonoBehaviour> live = objects.Where(o => o.InScene && o.activeInHierarchy)
+            List<MonoBehaviour> live = objects.Where(o => o.Live)
                 .SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
             foreach (MonoBehaviour b in live)
                 if (!b.started && Alive(b)) { b.started = true; Send(b, "Start"); }
@@ -73,7 +73,7 @@ namespace UnityEngine
             foreach (GameObject root in objects.Where(o => o.transform.parent == null).ToList()) Wake(root);
         }
 
-        static bool Alive(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.InScene && b.gameObject.activeInHierarchy;
+        static bool Alive(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.Live;
 
         static void Run(List<MonoBehaviour> live, string message)
         {
@@ -83,7 +83,7 @@ namespace UnityEngine
 
         internal static void Wake(GameObject go)
         {
-            if (loading > 0 || !go.InScene || !go.activeInHierarchy) return;
+            if (loading > 0 || !go.Live) return;
             foreach (Behaviour b in go.components.OfType<Behaviour>().ToList())
                 if (!b.awoken) { b.awoken = true; Send(b, "Awake"); }
             foreach (Transform child in go.transform.children.ToList())

@@ -35,7 +35,7 @@ namespace UnityEngine
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object =>
-            EngineHost.objects.Where(g => g.InScene && g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+            EngineHost.objects.Where(g => g.Live).SelectMany(g => g.components.OfType<T>()).ToArray();
 
         public static T Instantiate<T>(T original) where T : Object => Clone(original, null, null, Quaternion.identity);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, null, Quaternion.identity);
@@ -149,6 +149,7 @@ namespace UnityEngine
         }
 
         internal bool InScene => !destroyed && !transform.root.gameObject.isPrefab;
+        internal bool Live => InScene && activeInHierarchy;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 

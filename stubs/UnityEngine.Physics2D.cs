@@ -26,7 +26,7 @@ namespace UnityEngine
     {
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        static List<Collider2D> Colliders() => EngineHost.objects.Where(o => o.InScene && o.activeInHierarchy)
+        static List<Collider2D> Colliders() => EngineHost.objects.Where(o => o.Live)
             .SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
         static Vector2 Center(Collider2D c) => c.transform.position;
