@@ -9,7 +9,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 static class Program
 {
@@ -40,13 +39,13 @@ static class Program
                 Frames(float.Parse(w[1]));
                 return;
             case "click" when w.Length == 2:
-                Button button = Find(w[1], true)?.GetComponent<Button>();
+                Button button = Find(w[1])?.GetComponent<Button>();
                 if (button == null) Console.WriteLine("no button named " + w[1]);
                 else if (!button.interactable) Console.WriteLine(w[1] + " is not interactable");
                 else EngineHost.Guard(button.onClick.Invoke);
                 break;
             case "type" when w.Length >= 2:
-                focused = Find(w[1], true)?.GetComponent<TMP_InputField>();
+                focused = Find(w[1])?.GetComponent<TMP_InputField>();
                 if (focused == null) Console.WriteLine("no input field named " + w[1]);
                 else focused.text = string.Join(" ", w.Skip(2));
                 break;
@@ -70,7 +69,7 @@ static class Program
                 EngineHost.Guard(stick.pointerUp);
                 break;
             case "drag" when w.Length == 3:
-                GameObject from = Find(w[1], true), to = Find(w[2], true);
+                GameObject from = Find(w[1]), to = Find(w[2]);
                 IBeginDragHandler item = from?.GetComponentInChildren<IBeginDragHandler>();
                 if (item == null || to == null) { Console.WriteLine("nothing to drag from " + w[1] + " to " + w[2]); break; }
                 var drag = new PointerEventData { pointerDrag = ((Component)item).gameObject, position = to.transform.position };
@@ -83,7 +82,7 @@ static class Program
                 });
                 break;
             case "tap" when w.Length == 2:
-                IPointerClickHandler clicked = Find(w[1], true)?.GetComponentInChildren<IPointerClickHandler>();
+                IPointerClickHandler clicked = Find(w[1])?.GetComponentInChildren<IPointerClickHandler>();
                 if (clicked == null) Console.WriteLine("nothing to tap at " + w[1]);
                 else EngineHost.Guard(() => clicked.OnPointerClick(new PointerEventData()));
                 break;
@@ -104,8 +103,8 @@ static class Program
         for (int i = 0; i < Mathf.RoundToInt(seconds / EngineHost.Step); i++) EngineHost.Frame();
     }
 
-    static GameObject Find(string name, bool active) =>
-        EngineHost.SceneObjects.FirstOrDefault(o => o.name == name && (!active || o.activeInHierarchy));
+    static GameObject Find(string name) =>
+        EngineHost.SceneObjects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 
     static void Show(GameObject o, string indent)
     {
