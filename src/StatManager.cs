@@ -46,6 +46,7 @@ public class StatManager : MonoBehaviour
         // KeyNotFoundException.
         PlayerStats = statData;
         RefreshUI();
+        OnStatsChanged?.Invoke();
     }
     public int availablePoints
     {

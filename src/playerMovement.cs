@@ -19,7 +19,7 @@ public class playerMovement : MonoBehaviour
 
     void Update()
     {
-        if (!pnet.isLocalPlayer)
+        if (!pnet.isLocalPlayer || pnet.isDead)
         {
             return;
         }

@@ -272,7 +272,6 @@ public class playerNetwork : NetworkBehaviour
                 int health = snapshot.GetValue<int>("playerHealth");
 
                 SetHealth(health);
-                ResetHealthAndArmor();
                 this.healthBar.value = health;
                 this.armorBar.value = health;
 
@@ -283,6 +282,7 @@ public class playerNetwork : NetworkBehaviour
                 this.completedQuests = snapshot.GetValue<List<string>>("completedQuest");
 
                 this.statManager.loadFromCloudSave(snapshot.GetValue<Dictionary<string, int>>("playerStats"));
+                ResetHealthAndArmor();
                 isLoaded = true;
                 return;
             }
@@ -440,6 +440,7 @@ public class playerNetwork : NetworkBehaviour
             dmgRec.transform.parent = transform;
 
             StartCoroutine(uiTxtDelay(25f, levelChange));
+            statManager.RefreshUI();
         }
     }
 

@@ -59,9 +59,11 @@ public class CombatTests
     [Fact]
     public void KillingTheOgreGivesALevelUp()
     {
-        string output = GameRun.Play(GameRun.Pick("range") + "; joy -1 0 5; joy 0 -1 2.5"
-            + string.Concat(Enumerable.Repeat("; click RangeButton; wait 0.6", 24)) + "; wait 1; show Canvas");
+        string output = GameRun.Play(GameRun.Pick("range") + "; click StrengthPlus; click StrengthPlus; click StrengthPlus; joy -1 0 5; joy 0 -1 2.5"
+            + string.Concat(Enumerable.Repeat("; click RangeButton; wait 0.6", 24)) + "; wait 1; show Canvas; click HealthPlus; show StatHealth");
         output.Shows("Level", "text \"2\"");
+        output.Shows("Points", "text \"3\"");
+        output.Shows("StatHealth", "text \"110\"");
         Assert.DoesNotContain("inactive", output.Shown("LevelUpText"));
         output.Shows("XP", "text \"100\"");
         output.Shows("XPSlider", "slider 0.01");

@@ -40,11 +40,13 @@ public class PlayerTests
     [Fact]
     public void SavedDataComesBackWhenJoiningAgain()
     {
-        string output = GameRun.Play(Join + "; click CoinButton; click HealthPlus; drag Slot6 Dropper; wait 0.5; click MenuButton; wait 0.3; " + Join + "; show Canvas; show Grid");
+        string output = GameRun.Play(Join + "; click CoinButton; click HealthPlus; click StrengthPlus; drag Slot6 Dropper; wait 0.5; click MenuButton; wait 0.3; " + Join + "; joy 1 0 3.5; wait 1; click AttackButton; show Canvas; show Grid");
         Assert.Contains("Found previous Data to load", output);
         output.Shows("Coins", "text \"100\"");
         output.Shows("StatHealth", "text \"110\"");
-        Assert.EndsWith("Slot5 at (0, 0)\n    Item(Clone) at (0, 0) sprite potion fill 1\n  Slot6 at (0, 0)\n", output);
+        output.Shows("HealthSlider", "slider 110 of 0..110");
+        Assert.Contains("Attacked enemy 20", output);
+        Assert.EndsWith("Slot5 at (7, 0)\n    Item(Clone) at (7, 0) sprite potion fill 1\n  Slot6 at (7, 0)\n", output);
     }
 
     [Fact]

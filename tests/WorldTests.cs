@@ -53,8 +53,9 @@ public class WorldTests
     [Fact]
     public void PlayerDiesAndRespawnsWithFullHealth()
     {
-        string output = GameRun.Play(ToGoblin + "; wait 20; show Player(Clone)");
+        string output = GameRun.Play(ToGoblin + "; wait 16; joy -1 0 1; show Player(Clone); wait 4; show Player(Clone)");
         Assert.Contains("Death called", output);
+        Assert.Contains("Player(Clone) at (7, 0)\n  Character at (7, 0) look {\"Weapon\":null,\"WeaponType\":0} state 2", output);
         Assert.Contains("Respawning", output);
         Assert.Matches("Player\\(Clone\\) at \\(0, (0|-1)\\)", output.Shown("Player(Clone)"));
         output.Shows("HealthText", "text \"100/100\"");
