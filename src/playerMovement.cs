@@ -24,15 +24,16 @@ public class playerMovement : MonoBehaviour
             return;
         }
         Vector2 input = joystick.Input;
-        if (input != Vector2.zero)
+        bool moving = input != Vector2.zero;
+        if (moving)
         {
             transform.position += (Vector3)(input * speed * Time.deltaTime);
             character.SetDirection(input);
         }
         // The state changes only when moving starts or stops, so attack and death states stay.
-        if (isMoving != (input != Vector2.zero))
+        if (isMoving != moving)
         {
-            isMoving = input != Vector2.zero;
+            isMoving = moving;
             character.AnimationManager.SetState(isMoving ? CharacterState.Walk : CharacterState.Idle);
         }
     }
