@@ -27,6 +27,7 @@ public class FarmingManager : NetworkBehaviour
         if (!isServer)
         {
             Destroy(this);
+            return;
         }
 
         farmingItems = new List<FarmingPositionEntry>();

@@ -406,11 +406,11 @@ public class enemyScript : NetworkBehaviour
 
 
     [Command(requiresAuthority = false)]
-    private void CmdTakeDamage(int damage, uint id)
+    private void CmdTakeDamage(int damage, NetworkConnectionToClient sender = null)
     {
 
 
-        takedmg(damage, id);
+        takedmg(damage, sender.identity.netId);
 
         Debug.Log("Enemy Attack Recieved ");
 
@@ -424,7 +424,7 @@ public class enemyScript : NetworkBehaviour
             return;
         }
 
-        CmdTakeDamage(damage, id);
+        CmdTakeDamage(damage);
 
 
     }
@@ -456,11 +456,11 @@ public class enemyScript : NetworkBehaviour
 
 
     [Command(requiresAuthority = false)]
-    private void CmdTakeMagicalDamage(int damage, uint id)
+    private void CmdTakeMagicalDamage(int damage, NetworkConnectionToClient sender = null)
     {
 
 
-        takeMagicalDmg(damage, id);
+        takeMagicalDmg(damage, sender.identity.netId);
 
         Debug.Log("Enemy Attack Recieved ");
 
@@ -474,7 +474,7 @@ public class enemyScript : NetworkBehaviour
             return;
         }
 
-        CmdTakeMagicalDamage(damage, id);
+        CmdTakeMagicalDamage(damage);
 
 
     }

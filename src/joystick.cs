@@ -35,6 +35,7 @@ public class joystick : MonoBehaviour
 
         if (normal.magnitude < 0.1f)
         {
+            input = Vector2.zero;
             return;
         }
         input = normal;

@@ -163,7 +163,7 @@ public class playerNetwork : NetworkBehaviour
         completedQuests.Add(currentQuest.name);
         currentQuest = null;
         questText.text = "Quest Completed! Found 1000 coins from Cave-Chest";
-        playerCoin = playerCoin + questData.rewardAmount;
+        SetPlayerCoins(playerCoin + questData.rewardAmount);
         coinText.text = playerCoin.ToString();
         StartCoroutine(DelayUI());
     }
@@ -209,7 +209,7 @@ public class playerNetwork : NetworkBehaviour
 
     private void LoadCharFromJson(string json)
     {
-        if (json.Length <= 0)
+        if (string.IsNullOrEmpty(json))
             return;
 
         character.FromJson(json, true);
@@ -240,10 +240,10 @@ public class playerNetwork : NetworkBehaviour
 
         db.Collection("PlayerData").Document(gplayAuth.userID).SetAsync(playerData).ContinueWithOnMainThread(task =>
         {
-            if (task.IsCompleted)
+            if (task.IsCompleted && !task.IsFaulted && !task.IsCanceled)
                 Debug.Log("**** Save Completed Firestore ****");
             else
-                Debug.Log("**** Failed to save data to firestore ****");
+                Debug.Log("**** Failed to save data to firestore **** " + task.Exception);
         });
 
     }
@@ -254,6 +254,11 @@ public class playerNetwork : NetworkBehaviour
         Debug.Log("**** Data Load method got called ****");
         FirebaseFirestore.DefaultInstance.Collection("PlayerData").Document(gplayAuth.userID).GetSnapshotAsync(Source.Default).ContinueWithOnMainThread(task =>
         {
+            if (task.IsFaulted || task.IsCanceled)
+            {
+                Debug.LogError("**** Failed to load data from firestore **** " + task.Exception);
+                return;
+            }
             DocumentSnapshot snapshot = task.Result;
 
             if (snapshot.Exists)
@@ -264,7 +269,7 @@ public class playerNetwork : NetworkBehaviour
                 int killCount = snapshot.GetValue<int>("killCount");
                 SetEnemyKillCount(killCount);
 
-                this.XP = snapshot.GetValue<int>("xp");
+                SetXP(snapshot.GetValue<int>("xp"));
 
                 int coins = snapshot.GetValue<int>("playerCoin");
                 SetPlayerCoins(coins);
@@ -470,6 +475,24 @@ public class playerNetwork : NetworkBehaviour
         }
     }
 
+    public void SetXP(int newValue)
+    {
+        if (isServer)
+        {
+            this.XP = newValue;
+        }
+        else
+        {
+            CmdSetXP(newValue);
+        }
+    }
+
+    [Command]
+    void CmdSetXP(int newValue)
+    {
+        this.XP = newValue;
+    }
+
     public void SetPlayerCoins(int newVal)
     {
         if (isServer)
@@ -594,6 +617,11 @@ public class playerNetwork : NetworkBehaviour
 
     public void death()
     {
+        // Once per death: on the host the Rpc has run it already, and later hits find it dead.
+        if (isDead)
+        {
+            return;
+        }
         Debug.Log("Death called");
         character.AnimationManager.Die();
         isDead = true;
@@ -658,6 +686,10 @@ public class playerNetwork : NetworkBehaviour
     IEnumerator ArrowShootDelay()
     {
         yield return new WaitForSeconds(arrowDelay);
+        if (closestEnemy == null)
+        {
+            yield break;
+        }
 
         Vector3 startPosOfArrow = transform.position;
         Vector3 endPosOfArrow = closestEnemy.transform.position;
@@ -692,7 +724,10 @@ public class playerNetwork : NetworkBehaviour
             timer += Time.deltaTime;
             yield return null;
         }
-        target.TakeDamage(RangeDmg, netId);
+        if (target != null)
+        {
+            target.TakeDamage(RangeDmg, netId);
+        }
         Destroy(arrow.gameObject);
     }
 

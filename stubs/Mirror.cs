@@ -15,6 +15,12 @@ namespace Mirror
         internal bool isServer, isLocalPlayer;
     }
 
+    /// <summary>A client's connection on the server; Mirror hands it to a command as its sender.</summary>
+    public class NetworkConnectionToClient
+    {
+        public NetworkIdentity identity;
+    }
+
     public class NetworkBehaviour : MonoBehaviour
     {
         NetworkIdentity identity

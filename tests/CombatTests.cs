@@ -26,9 +26,11 @@ public class CombatTests
     [Fact]
     public void ArrowHitsTheNearestEnemyInRadiusAndNothingHappensWithoutOne()
     {
-        string output = GameRun.Play(GameRun.Pick("range") + "; click RangeButton; wait 1; joy 1 0 1.5; show LockIndicator; click RangeButton; wait 1; show Goblin(Clone)");
-        string beforeWalking = output.Substring(0, output.IndexOf("> joy"));
+        // The second shot locks on at the edge of the radius, then the hero walks out of it before the arrow leaves.
+        string output = GameRun.Play(GameRun.Pick("range") + "; click RangeButton; wait 1; joy 1 0 0.15; click RangeButton; joy -1 0 0.5; wait 1; joy 1 0 1.5; show LockIndicator; click RangeButton; wait 1; show Goblin(Clone)");
+        string beforeWalking = output.Substring(0, output.IndexOf("> joy 1 0 1.5"));
         Assert.DoesNotContain("Enemy Takes Damage", beforeWalking);
+        Assert.DoesNotContain("Exception", output);
         output.Shows("LockIndicator", "at (10, 0.62)");
         Assert.Contains("HealthBarFill at (10, 1) scale (0.9, 1)", output);
     }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>The rules the jobs rest on, called on the game's own classes.</summary>
@@ -16,6 +17,20 @@ public class RuleTests
         Assert.Equal(0f, player.XpSliderVal);
         player.XP = 150;
         Assert.Equal(0.5f, player.XpSliderVal);
+    }
+
+    [Fact]
+    public void JoystickStopsWhenDraggedBackToTheMiddle()
+    {
+        var stick = new GameObject("stick").AddComponent<joystick>();
+        stick.maxDist = 100;
+        stick.joyBG = (RectTransform)new GameObject("bg", typeof(RectTransform)).transform;
+        stick.joyStick = (RectTransform)new GameObject("handle", typeof(RectTransform)).transform;
+        stick.pointerDown(new PointerEventData());
+        stick.onDrag(new PointerEventData { position = new Vector2(100, 0) });
+        Assert.Equal(new Vector2(1, 0), stick.input);
+        stick.onDrag(new PointerEventData { position = new Vector2(5, 0) });
+        Assert.Equal(Vector2.zero, stick.input);
     }
 
     [Fact]

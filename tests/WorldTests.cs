@@ -54,7 +54,8 @@ public class WorldTests
     public void PlayerDiesAndRespawnsWithFullHealth()
     {
         string output = GameRun.Play(ToGoblin + "; wait 16; joy -1 0 1; show Player(Clone); wait 4; show Player(Clone)");
-        Assert.Contains("Death called", output);
+        Assert.Single(Regex.Matches(output, "Death called"));
+        Assert.Single(Regex.Matches(output, "Respawning"));
         Assert.Contains("Player(Clone) at (7, 0)\n  Character at (7, 0) look {\"Weapon\":null,\"WeaponType\":0} state 2", output);
         Assert.Contains("Respawning", output);
         Assert.Matches("Player\\(Clone\\) at \\(0, (0|-1)\\)", output.Shown("Player(Clone)"));
