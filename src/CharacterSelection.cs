@@ -77,13 +77,18 @@ public class CharacterSelection :MonoBehaviour
     }
 
     /// <summary>
-    /// If no document exists, the current selection is kept.
+    /// If no document exists or the read fails, the current selection is kept.
     /// </summary>
     private void LoadCharacterSkinCloud()
     {
         DocumentReference docRef = FirebaseFirestore.DefaultInstance.Collection("SkinData").Document(gplayAuth.userID);
 
         docRef.GetSnapshotAsync().ContinueWithOnMainThread(task => {
+            if (task.IsFaulted || task.IsCanceled)
+            {
+                Debug.LogError("**** Failed to load data from firestore **** " + task.Exception);
+                return;
+            }
             DocumentSnapshot snapshot = task.Result;
             if (snapshot.Exists)
             {

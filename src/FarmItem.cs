@@ -26,7 +26,7 @@ public class FarmItem : NetworkBehaviour
                 return;
             }
             Debug.Log("active item : " + other.GetComponent<FarmManager>().activeItem);
-            if (other.GetComponent<FarmManager>().activeItem.gameObject == this.gameObject)
+            if (other.GetComponent<FarmManager>().activeItem == this)
             {
                 other.GetComponent<FarmManager>().HidePopUp();
                 Debug.Log("**** player exit from farm item ! ****");

@@ -33,7 +33,10 @@ public class Inventory : MonoBehaviour
         {
             return;
         }
-        RemoveItem(lootData.items[index].type);
+        if (!RemoveItem(lootData.items[index].type))
+        {
+            return;
+        }
         switch (lootData.items[index].type)
         {
             case "apple":

@@ -13,6 +13,6 @@ public class InventorySlot : MonoBehaviour, IDropHandler
 
     public void Clear()
     {
-        GetComponentInChildren<ItemInventory>().Clear();
+        GetComponentInChildren<ItemInventory>()?.Clear();
     }
 }

@@ -32,6 +32,10 @@ public class npcScript : MonoBehaviour
     public void ResetTexts()
     {
         npcPanel.SetActive(false);
+        if (textLoopAsync != null)
+        {
+            StopCoroutine(textLoopAsync);
+        }
         npcText.text = "";
         index = 0;
     }
