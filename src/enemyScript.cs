@@ -75,7 +75,7 @@ public class enemyScript : NetworkBehaviour
     {
         meshRenderer = GetComponent<MeshRenderer>();
 
-        scanCooldown = UnityEngine.Random.Range(0.5f, enemyScript.XP_GAIN);
+        scanCooldown = UnityEngine.Random.Range(0.5f, 1.5f);
 
     }
     void Start()
@@ -130,7 +130,7 @@ public class enemyScript : NetworkBehaviour
             return;
         }
 
-        playerDistCheckTimer = UnityEngine.Random.Range(enemyScript.XP_GAIN, 2.5f);
+        playerDistCheckTimer = UnityEngine.Random.Range(1.5f, 2.5f);
 
         if (playerNetwork.localPlayerTransform == null) return;
 

@@ -585,7 +585,7 @@ public class playerNetwork : NetworkBehaviour
     {
         this.enemyKillCount = enemyKillCount + 1;
         // add the exel point for moder enemys
-        this.XP = XP + (5 + Mathf.FloorToInt(1.5f * (enemyLevel - 1)));
+        this.XP = XP + (enemyScript.XP_GAIN_Base + Mathf.FloorToInt(enemyScript.XP_GAIN * (enemyLevel - 1)));
     }
     private IEnumerator uiTxtDelay(float delayTime, int levelChange)
     {
