@@ -284,8 +284,6 @@ public class enemyScript : NetworkBehaviour
             dir = transform.position - target.transform.position;
         }
 
-        float angle = Mathf.Atan2(dir.y, dir.x);
-
         dir.Normalize();
 
         // dir points from the target to the enemy, so the enemy moves against it.
