@@ -48,10 +48,10 @@ public class CharacterSelection :MonoBehaviour
         FirebaseFirestore db = FirebaseFirestore.DefaultInstance;
 
 
-        Dictionary<string, object> items2 = new Dictionary<string, object>();
-        items2.Add("json", selectedCharJson);
+        Dictionary<string, object> skinData = new Dictionary<string, object>();
+        skinData.Add("json", selectedCharJson);
 
-        db.Collection("SkinData").Document(gplayAuth.userID).SetAsync(items2).ContinueWithOnMainThread(task =>
+        db.Collection("SkinData").Document(gplayAuth.userID).SetAsync(skinData).ContinueWithOnMainThread(task =>
         {
 
             // Faulted and cancelled tasks also count as completed, so all three flags are checked.

@@ -47,14 +47,14 @@ public class playerNetwork : NetworkBehaviour
 
     public string selectedCharacterJson = CharacterSelection.selectedCharJson;
 
-    public int lvl2
+    public int lvlByKills
     {
         get
         {
-            return GetLevelForKills2(enemyKillCount);
+            return GetLevelForKills(enemyKillCount);
         }
     }
-    public int GetLevelForKills2(int kills)
+    public int GetLevelForKills(int kills)
     {
         int level = 0;
 
