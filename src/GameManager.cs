@@ -96,8 +96,6 @@ public class GameManager : NetworkBehaviour
                 return;
             }
         }
-
-        return;
     }
 
     /// <summary>

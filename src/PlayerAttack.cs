@@ -83,7 +83,7 @@ public class PlayerAttack : NetworkBehaviour
             {
                 target.TakeDamage(damageToDeal, netId);
             }
-            Debug.Log(("Attacked enemy " + damageToDeal));
+            Debug.Log("Attacked enemy " + damageToDeal);
 
         }
         else

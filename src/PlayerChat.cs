@@ -72,7 +72,7 @@ public class playerChat : NetworkBehaviour
     private void CmdSendMessage(string message)
     {
         //calls the RPCHandleMessage on clientside
-        RpcHandleMessage($"{message}");
+        RpcHandleMessage(message);
     }
     [ClientRpc]
     private void RpcHandleMessage(string message)

@@ -53,7 +53,7 @@ public class StatManager : MonoBehaviour
         get
         {
             // Three points per level minus all spent, e.g. level 4 with 7 spent leaves 5.
-            int points = (playerNet.lvl * 3);
+            int points = playerNet.lvl * 3;
             foreach (KeyValuePair<string, int> kvp in PlayerStats)
             {
                 points -= kvp.Value;

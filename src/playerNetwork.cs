@@ -77,7 +77,7 @@ public class playerNetwork : NetworkBehaviour
 
     public int GetLevelByXp(int xp)
     {
-        int level = Mathf.CeilToInt(Mathf.Log((xp) / 100f, 2) + 1);
+        int level = Mathf.CeilToInt(Mathf.Log(xp / 100f, 2) + 1);
         if (level <= 0) level = 1;
         return level;
     }
@@ -226,7 +226,7 @@ public class playerNetwork : NetworkBehaviour
         }
             
         var db = FirebaseFirestore.DefaultInstance;
-        Dictionary<string, System.Object> playerData = new Dictionary<string, object>()
+        Dictionary<string, object> playerData = new Dictionary<string, object>()
         {
             {"playerInventory", JsonConvert.SerializeObject(inventory.inventoryManager.GetEntries())},
             {"playerHealth", health},
@@ -564,7 +564,7 @@ public class playerNetwork : NetworkBehaviour
         {
             xpTimer = 1;
         }
-        xpText.text = ((Mathf.RoundToInt(this.XP / 100f)) * 100f).ToString();
+        xpText.text = (Mathf.RoundToInt(this.XP / 100f) * 100f).ToString();
         xpSlider.value = XpSliderVal;
 
         int numLines = 10;
@@ -578,7 +578,7 @@ public class playerNetwork : NetworkBehaviour
 
     public void ShowLevel()
     {
-        lvlText.text = (this.lvl).ToString();
+        lvlText.text = this.lvl.ToString();
     }
 
     public void OnEnemyKilled(int enemyLevel)
